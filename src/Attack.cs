@@ -124,8 +124,9 @@ namespace Lorsavio
         //This is the collision code for the room. It is for when the player's attack hits a wall tile in the room.
         public void RoomCollide(GameObject[,] worldArray, Type collideObject)
         {
-            // Scans every tile each call, so cost grows with tilesPerLine squared, and an attack
-            // touching two walls calls AttackDie twice.
+            // Scans every tile each call, so cost grows with tilesPerLine squared. It stops at the
+            // first wall hit, since a second AttackDie would remove whichever attack took this
+            // one's place in the list.
             foreach (GameObject gO in worldArray)
             {
 
@@ -138,6 +139,7 @@ namespace Lorsavio
                     if (gO.BoundingRectangle.Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)))
                     {
                         AttackDie();
+                        return;
                     }
                 }
             }

@@ -112,7 +112,7 @@ namespace Lorsavio
         public void CreateCustomLevel()
         {
             // Every tile exists from FillWorld; a spawn or blank pixel keeps the tile but moves it
-            // to (-tileSize, -tileSize), off screen, so any other colour leaves a wall.
+            // to (-gridSpotSize, -gridSpotSize), off screen, so any other colour leaves a wall.
             for (int i = 0; i < tilesPerLine; i++)
             {
                 for (int j = 0; j < tilesPerLine; j++)
@@ -123,7 +123,7 @@ namespace Lorsavio
                         // With several player pixels the last one scanned wins, scanning row by
                         // row.
                         Game1.player.Position = Level.WorldArray[j, i].Position;
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                     }
 
                     //Spawns the normal enemy
@@ -132,7 +132,7 @@ namespace Lorsavio
                         // Index must equal the enemy's place in roomEnemies, hence the counter
                         // rises in step with each Add.
                         roomEnemies.Add(new Enemy1(Game1.enemyDownTexture, Level.WorldArray[j, i].Position, 3, 15, roomEnemiesIndex, 1, 1));
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                         roomEnemiesIndex += 1;
                     }
 
@@ -140,7 +140,7 @@ namespace Lorsavio
                     else if (colorData[j, i] == RANGED_ENEMY_SPAWN_COLOR)
                     {
                         roomEnemies.Add(new Enemy2(Game1.penguinDownTexture, Level.WorldArray[j, i].Position, 3, 30, roomEnemiesIndex, 1, 2));
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                         roomEnemiesIndex += 1;
                     }
 
@@ -149,7 +149,7 @@ namespace Lorsavio
                     else if (colorData[j, i] == FUEL_SPAWN_COLOR)
                     {
                         roomItems.Add(new Fuel(fuelTexture, Level.WorldArray[j, i].Position, 1, roomItemIndex));
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                         roomItemIndex += 1;
                     }
 
@@ -159,13 +159,13 @@ namespace Lorsavio
                         // Only one stairs object is kept; later stairs pixels replace earlier
                         // ones.
                         Game1.stairs = new Stairs(Game1.stairsTexture, Level.WorldArray[j, i].Position, 1);
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                     }
 
                     //Empty or white pixels stay blank
                     else if (colorData[j, i] == "0" || colorData[j, i] == "ffffffff")
                     {
-                        Level.WorldArray[j, i].Position = new Vector2(-tileSize, -tileSize);
+                        Level.WorldArray[j, i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                     }
 
                 }

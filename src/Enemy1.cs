@@ -54,25 +54,25 @@ namespace Lorsavio
                 case 0:
                     
                     //This checks if the next position will intersect with the stairs. If it does not, the enemy moves
-                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, tileSize, tileSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y - Speed, WidthOfSingleSprite, Texture.Height)) == false)
+                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y - Speed, WidthOfSingleSprite, Texture.Height)) == false)
                     {
                         CharacterMove(Direction.Up, worldArray);
                     }
                     break;
                 case 1:
-                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, tileSize, tileSize).Intersects(new Rectangle((int)this.Position.X - Speed, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)) == false)
+                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)this.Position.X - Speed, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)) == false)
                     {
                         CharacterMove(Direction.Left, worldArray);
                     }
                     break;
                 case 2:
-                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, tileSize, tileSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y + Speed, WidthOfSingleSprite, Texture.Height)) == false)
+                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y + Speed, WidthOfSingleSprite, Texture.Height)) == false)
                     {
                         CharacterMove(Direction.Down, worldArray);
                     }
                     break;
                 case 3:
-                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, tileSize, tileSize).Intersects(new Rectangle((int)this.Position.X + Speed, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)) == false)
+                    if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)this.Position.X + Speed, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)) == false)
                     {
                         CharacterMove(Direction.Right, worldArray);
                     }
@@ -80,7 +80,7 @@ namespace Lorsavio
             }
 
             //This checks, if the enemy is touching the stairs tile. If the enemy is touching the stairs tile it will remove itself.
-            if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, tileSize, tileSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)))
+            if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)this.Position.X, (int)this.Position.Y, WidthOfSingleSprite, Texture.Height)))
             {
                 // Still caught here when the enemy ends up on the stairs anyway, for example if it
                 // spawned overlapping them.

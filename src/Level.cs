@@ -122,6 +122,7 @@ namespace Lorsavio
             roomEffects.Clear();
             roomItemIndex = 0;
             roomEnemiesIndex = 0;
+            roomAttacksIndex = 0;
 
             // On floors 0 and below, the walls are white. Otherwise the bit-2 test of levelIndex
             // switches between arming changeRoomColor and, in castle mode, rolling a new tint.

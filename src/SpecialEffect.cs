@@ -18,6 +18,9 @@ namespace Lorsavio
         {
             this.listIndex = listIndex;
             active = true;
+            // Ten frames a second, so a six-frame effect shows for 0.6 seconds.
+            fps = 10;
+            secondsPerFrame = 1.0 / fps;
         }
 
         public bool Active
