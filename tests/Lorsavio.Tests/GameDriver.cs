@@ -148,12 +148,12 @@ namespace Lorsavio.Tests
             string folder = NewLevelFolder();
             using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(25, 25))
             {
-                for (int y = 0; y < rows.Length; y++)
+                for (int y = 0; y < 25; y++)
                 {
-                    for (int x = 0; x < rows[y].Length; x++)
+                    for (int x = 0; x < 25; x++)
                     {
-                        int color = ".PERF".IndexOf(rows[y][x]);
-                        image.SetPixel(x + 1, y + 1, System.Drawing.Color.FromArgb(unchecked(new[] { (int)0xffffffff, (int)0xff0000ff, (int)0xffff0000, (int)0xffffa500, (int)0xff008000, (int)0xff000000 }[color < 0 ? 5 : color])));
+                        int color = y >= 1 && y <= rows.Length && x >= 1 && x <= rows[y - 1].Length ? ".PERF".IndexOf(rows[y - 1][x - 1]) : -1;
+                        image.SetPixel(x, y, System.Drawing.Color.FromArgb(unchecked(new[] { (int)0xffffffff, (int)0xff0000ff, (int)0xffff0000, (int)0xffffa500, (int)0xff008000, (int)0xff000000 }[color < 0 ? 5 : color])));
                     }
                 }
                 image.SetPixel(23, 23, System.Drawing.Color.FromArgb(unchecked((int)0xffffff00)));

@@ -143,6 +143,8 @@ namespace Lorsavio.Tests
             {
                 Assert.True(Level.forestMode);
                 Level oldFloor = Level.CurrentLevel;
+                // A frame on the floor first, as a player always has before reaching the stairs.
+                GameDriver.Frames(1);
                 Game1.player.Position = Game1.stairs.Position + new Vector2(16, 16);
                 GameDriver.Frames(2);
                 Assert.Equal(floor, Game1.levelIndex);
