@@ -24,6 +24,10 @@ namespace Lorsavio.Tests
         private static Game1 game;
         private static List<Keys> heldKeys;
         private static bool started;
+        /// <summary>
+        /// Wall, then the colours of ".PERF" in that order, as CustomLevel reads them.
+        /// </summary>
+        private static readonly uint[] MAP_COLORS = { 0xff000000, 0xffffffff, 0xff0000ff, 0xffff0000, 0xffffa500, 0xff008000 };
 
         /// <summary>
         /// Starts the game's thread and the game on first use.
@@ -152,8 +156,8 @@ namespace Lorsavio.Tests
                 {
                     for (int x = 0; x < 25; x++)
                     {
-                        int color = y >= 1 && y <= rows.Length && x >= 1 && x <= rows[y - 1].Length ? ".PERF".IndexOf(rows[y - 1][x - 1]) : -1;
-                        image.SetPixel(x, y, System.Drawing.Color.FromArgb(unchecked(new[] { (int)0xffffffff, (int)0xff0000ff, (int)0xffff0000, (int)0xffffa500, (int)0xff008000, (int)0xff000000 }[color < 0 ? 5 : color])));
+                        int kind = y >= 1 && y <= rows.Length && x >= 1 && x <= rows[y - 1].Length ? ".PERF".IndexOf(rows[y - 1][x - 1]) : -1;
+                        image.SetPixel(x, y, System.Drawing.Color.FromArgb(unchecked((int)MAP_COLORS[kind + 1])));
                     }
                 }
                 image.SetPixel(23, 23, System.Drawing.Color.FromArgb(unchecked((int)0xffffff00)));

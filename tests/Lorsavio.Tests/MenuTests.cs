@@ -39,8 +39,10 @@ namespace Lorsavio.Tests
                 {
                     // The window shows once the game loop runs; S twice puts the arrow on Quit Game.
                     string keys = "keydown s sleep 0.2 keyup s sleep 0.2 keydown s sleep 0.2 keyup s sleep 0.2 keydown Return sleep 0.2 keyup Return";
-                    Process.Start("xdotool", "search --sync --onlyvisible --pid " + game.Id + " --name ^Lorsavio$ windowfocus sleep 0.5 " + keys);
-                    Assert.True(game.WaitForExit(60000));
+                    using (Process.Start("xdotool", "search --sync --onlyvisible --pid " + game.Id + " --name ^Lorsavio$ windowfocus sleep 0.5 " + keys))
+                    {
+                        Assert.True(game.WaitForExit(60000));
+                    }
                     Assert.Equal(1, game.ExitCode);
                 }
                 finally
