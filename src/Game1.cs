@@ -119,8 +119,6 @@ namespace Lorsavio
             levelIndex = 0;
             level = null;
             Level.forestMode = true;
-            // Shots of the last run are dropped with its level, so their count starts again.
-            Level.roomAttacksIndex = 0;
             player = new Player(playerDownTexture, Vector2.Zero, 3, 4);
             player.UpControl = Keys.W;
             player.DownControl = Keys.S;

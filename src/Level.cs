@@ -98,6 +98,8 @@ namespace Lorsavio
             roomItems = new List<RoomItem>();
             roomEnemies = new List<RoomCharacter>();
             roomAttacks = new List<Attack>();
+            // The new attack list is empty, so its index starts again.
+            roomAttacksIndex = 0;
             roomEffects = new List<SpecialEffect>();
 
             CurrentLevel = this;
