@@ -36,6 +36,8 @@ namespace Lorsavio
         public CustomLevel()
         {
             colorData = new string[tilesPerLine, tilesPerLine];
+            // The images read by an earlier run are let go before the list is made anew.
+            CustomLevel.levelInputImages?.ForEach(image => image.Dispose());
             CustomLevel.levelInputImages = new List<Bitmap>();
             CustomLevel.NumberOfCustomLevels = 0;
 
@@ -68,11 +70,13 @@ namespace Lorsavio
             emptyGameTilePositions.Clear();
             roomEnemies.Clear();
             roomItems.Clear();
+            roomAttacks.Clear();
             roomEffects.Clear();
 
             //Reset all counts
             roomItemIndex = 0;
             roomEnemiesIndex = 0;
+            roomAttacksIndex = 0;
             roomEffectsIndex = 0;
 
             //First fill the world with tiles

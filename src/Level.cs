@@ -125,6 +125,8 @@ namespace Lorsavio
             roomItemIndex = 0;
             roomEnemiesIndex = 0;
             roomAttacksIndex = 0;
+            // The first room of the new floor has no earlier room to tunnel from.
+            previousRoom = Vector2.Zero;
 
             // On floors 0 and below, the walls are white. Otherwise the bit-2 test of levelIndex
             // switches between arming changeRoomColor and, in castle mode, rolling a new tint.
@@ -149,7 +151,7 @@ namespace Lorsavio
             FillWorld();
 
             //Generate a number of Rooms between our defined maximum and minimum
-            int amountOfRooms = rng.Next(MINIMUM_ROOMS, MAX_ROOMS);
+            int amountOfRooms = rng.Next(MINIMUM_ROOMS, MAX_ROOMS + 1);
             for (int i = 0; i < amountOfRooms; i++)
             {
                 CreateRoom();
@@ -177,9 +179,8 @@ namespace Lorsavio
             //Reset the current and previous rooms
             currentRoom.X = rng.Next(1, tilesPerLine - 1);
             currentRoom.Y = rng.Next(1, tilesPerLine - 1);
-            // Sizes range from MINIMUM_ROOM_SIZE to MAX_ROOM_SIZE - 1, which is 3 to 5 tiles per
-            // side.
-            currentRoomSize = new Vector2(rng.Next(MINIMUM_ROOM_SIZE, MAX_ROOM_SIZE), rng.Next(MINIMUM_ROOM_SIZE, MAX_ROOM_SIZE));
+            // Sizes range from MINIMUM_ROOM_SIZE to MAX_ROOM_SIZE, which is 3 to 6 tiles per side.
+            currentRoomSize = new Vector2(rng.Next(MINIMUM_ROOM_SIZE, MAX_ROOM_SIZE + 1), rng.Next(MINIMUM_ROOM_SIZE, MAX_ROOM_SIZE + 1));
 
             //Delete the Wall objects in the worldArray and add those tiles to the list of valid empty tiles
             for (int i = 0; i < currentRoomSize.X; i++)
@@ -216,8 +217,9 @@ namespace Lorsavio
 
         public void CreateTunnel()
         {
-            // The first room has no earlier room to join. previousRoom starts at (0, 0), and room
-            // origins are drawn from 1 to 23, so a zero coordinate means no room exists yet.
+            // The first room has no earlier room to join. previousRoom is (0, 0) at the start of
+            // each floor, and room origins are drawn from 1 to 23, so a zero coordinate means no
+            // room exists yet.
             if (previousRoom.X != 0 && previousRoom.Y != 0)
             {
                 Vector2 leftOrRight = new Vector2(1, 1);
@@ -318,7 +320,7 @@ namespace Lorsavio
                 int randomNumber2 = rng.Next(0, 100);
 
                 //Check to see if we give this Room a fuel canister or healthpack
-                if (randomNumber <= FUEL_SPAWN_CHANCE)
+                if (randomNumber < FUEL_SPAWN_CHANCE)
                 {
                     int x = rng.Next(0, 100);
                     // Of the tiles that spawn an item, 98% get fuel and 2% get a health container.
@@ -336,7 +338,7 @@ namespace Lorsavio
                 }
 
                 //Check to see if we give this Room an enemy
-                if (randomNumber2 <= ENEMY_SPAWN_CHANCE)
+                if (randomNumber2 < ENEMY_SPAWN_CHANCE)
                 {
                     if (forestMode == false)
                     {

@@ -94,8 +94,8 @@ namespace Lorsavio
                 if ((Game1.keyState.IsKeyDown(Keys.Enter)
                     && Game1.prevKbState.IsKeyUp(Keys.Enter)) || gpState.Buttons.A == ButtonState.Pressed && !(prevGP.Buttons.A == ButtonState.Pressed))
                 {
-                    // Ends the process at once with exit code 1.
-                    Environment.Exit(1);
+                    // Ends the process at once with exit code 0, as a normal quit.
+                    Environment.Exit(0);
                     Game1.menuArrowRectangle.Y = (int)MENU_STARTING_POINT.Y + 320;
                 }
             }

@@ -40,7 +40,7 @@ namespace Lorsavio
         public void CardinalDirections(GameObject[,] worldArray) 
         {
             //down
-            if (arrayPosition.Y < worldArray.GetLength(0) - 1 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y + 1].Position.X == -32)
+            if (arrayPosition.Y < worldArray.GetLength(1) - 1 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y + 1].Position.X == -32)
             {
                 emptySpaceBottom = true;
             }
@@ -76,12 +76,12 @@ namespace Lorsavio
                 emptyTopLeft = true;
             }
             //left bottom
-            if (arrayPosition.X > 0 && arrayPosition.Y <worldArray.GetLength(0)-1 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y+1].Position.X == -32)
+            if (arrayPosition.X > 0 && arrayPosition.Y <worldArray.GetLength(1)-1 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y+1].Position.X == -32)
             {
                 emptyBottomLeft = true;
             }
             //right bottom
-            if (arrayPosition.X < worldArray.GetLength(0) - 1 && arrayPosition.Y <worldArray.GetLength(0)  - 1 && 
+            if (arrayPosition.X < worldArray.GetLength(0) - 1 && arrayPosition.Y <worldArray.GetLength(1)  - 1 && 
                 worldArray[(int)arrayPosition.X + 1, (int)arrayPosition.Y + 1].Position.X == -32)
             {
                 emptyBottomRight = true;

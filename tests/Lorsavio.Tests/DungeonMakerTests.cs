@@ -47,10 +47,13 @@ namespace Lorsavio.Tests
 
             for (int floor = 1; floor < CustomLevel.NumberOfCustomLevels; floor++)
             {
+                // A shot left standing on a level does not carry over to the next.
+                Level.roomAttacks.Add(new Attack(Game1.attackTexture, Game1.player.Position, 4, 0, Attack.Direction.Down, Level.roomAttacksIndex++, false));
                 Game1.player.Position = Game1.stairs.Position + new Vector2(16, 16);
                 GameDriver.Frames(2);
                 Assert.Equal(floor, Game1.levelIndex);
                 Assert.Equal(GameState.PlayLevel, Game1.currentGameState);
+                Assert.Empty(Level.roomAttacks);
             }
             Game1.player.Position = Game1.stairs.Position + new Vector2(16, 16);
             GameDriver.Frames(1);

@@ -43,7 +43,7 @@ namespace Lorsavio.Tests
                     {
                         Assert.True(game.WaitForExit(60000));
                     }
-                    Assert.Equal(1, game.ExitCode);
+                    Assert.Equal(0, game.ExitCode);
                 }
                 finally
                 {

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -138,6 +140,8 @@ namespace Lorsavio.Tests
         {
             GameDriver.Start(GameState.MainMenu);
             GameDriver.Press(Keys.Enter);
+            FieldInfo rng = typeof(Level).GetField("rng", BindingFlags.NonPublic | BindingFlags.Instance);
+            Vector2[] firstSeededFloor = null;
 
             for (int floor = 1; floor <= Game1.CASTLE_LEVEL_INDEX; floor++)
             {
@@ -146,7 +150,22 @@ namespace Lorsavio.Tests
                 // A frame on the floor first, as a player always has before reaching the stairs.
                 GameDriver.Frames(1);
                 Game1.player.Position = Game1.stairs.Position + new Vector2(16, 16);
-                GameDriver.Frames(2);
+                GameDriver.Frames(1);
+                // Floors 1 and 2 are built from one seed, so they match only if neither tunnels
+                // from a room of the floor before.
+                if (floor <= 2)
+                {
+                    rng.SetValue(Level.CurrentLevel, new Random(5));
+                }
+                GameDriver.Frames(1);
+                if (floor == 1)
+                {
+                    firstSeededFloor = Level.emptyGameTilePositions.ToArray();
+                }
+                else if (floor == 2)
+                {
+                    Assert.Equal(firstSeededFloor, Level.emptyGameTilePositions);
+                }
                 Assert.Equal(floor, Game1.levelIndex);
                 Assert.Equal(GameState.PlayLevel, Game1.currentGameState);
                 Assert.Same(oldFloor, Level.CurrentLevel);
