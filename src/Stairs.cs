@@ -22,9 +22,9 @@ namespace Lorsavio
             Rectangle playerPositionRectangle = new Rectangle((int)playerPosition.X, (int)playerPosition.Y, 24, 24);
             // Only the lower-right quarter of one frame counts as a hit, so a 24x24 player must
             // overlap that quarter rather than the whole sprite.
-            Rectangle bunkeyPositionRectangle = new Rectangle((int)Position.X + (WidthOfSingleSprite / 2), (int)Position.Y + 
+            Rectangle stairsPositionRectangle = new Rectangle((int)Position.X + (WidthOfSingleSprite / 2), (int)Position.Y + 
                 (Texture.Height / 2), (WidthOfSingleSprite/2), (Texture.Height/2));
-            if (playerPositionRectangle.Intersects(bunkeyPositionRectangle)) 
+            if (playerPositionRectangle.Intersects(stairsPositionRectangle)) 
             {
                 // Outside level maker mode the index always advances, so this branch is the only
                 // way back to the menu from here.
