@@ -25,7 +25,7 @@ namespace Lorsavio
         //The amount of tiles (Wall textures) fit in a single key on the world array
         public static int tilesPerLine = 25;
         //The dimensions of the entire world array in pixels
-        public static Size WORLD_SIZE = new Size((int)(gridSpotSize * tilesPerLine), (int)(gridSpotSize * tilesPerLine));
+        public static Size WORLD_SIZE = new Size(gridSpotSize * tilesPerLine, gridSpotSize * tilesPerLine);
 
         public static Color worldColor = Color.White;
 

@@ -262,18 +262,18 @@ namespace Lorsavio
             spriteBatch.Draw(Game1.menuArrow, Game1.menuArrowRectangle, Color.White);
 
             //Draws the title shadow
-            spriteBatch.DrawString(Game1.titleFont, ("Make That Dungeon!"), new Vector2((int)(MENU_STARTING_POINT.X + 45), (int)(MENU_STARTING_POINT.Y + 5)), Color.Black);
+            spriteBatch.DrawString(Game1.titleFont, ("Make That Dungeon!"), new Vector2((MENU_STARTING_POINT.X + 45), (MENU_STARTING_POINT.Y + 5)), Color.Black);
 
             //Draws the title text
-            spriteBatch.DrawString(Game1.titleFont, ("Make That Dungeon!"), new Vector2((int)(MENU_STARTING_POINT.X + 40), (int)MENU_STARTING_POINT.Y), Color.White);
+            spriteBatch.DrawString(Game1.titleFont, ("Make That Dungeon!"), new Vector2(MENU_STARTING_POINT.X + 40, MENU_STARTING_POINT.Y), Color.White);
 
             //Draws the three final menu options onto the screen along with their shadows
-            spriteBatch.DrawString(Game1.playFont, ("Play"), new Vector2((int)(MENU_STARTING_POINT.X) + 153, (int)(MENU_STARTING_POINT.Y + 203)), Color.Black);
-            spriteBatch.DrawString(Game1.playFont, ("Play"), new Vector2((int)(MENU_STARTING_POINT.X) + 150, (int)(MENU_STARTING_POINT.Y + 200)), Color.White);
-            spriteBatch.DrawString(Game1.dungeonMakerFont, ("Editor"), new Vector2(MENU_STARTING_POINT.X + 153, (int)(MENU_STARTING_POINT.Y + 263)), Color.Black);
-            spriteBatch.DrawString(Game1.dungeonMakerFont, ("Editor"), new Vector2(MENU_STARTING_POINT.X + 150, (int)(MENU_STARTING_POINT.Y + 260)), Color.White);
-            spriteBatch.DrawString(Game1.quitFont, ("Back to Menu"), new Vector2(MENU_STARTING_POINT.X + 153, (int)(MENU_STARTING_POINT.Y + 323)), Color.Black);
-            spriteBatch.DrawString(Game1.quitFont, ("Back to Menu"), new Vector2(MENU_STARTING_POINT.X + 150, (int)(MENU_STARTING_POINT.Y + 320)), Color.White);
+            spriteBatch.DrawString(Game1.playFont, ("Play"), new Vector2(MENU_STARTING_POINT.X + 153, MENU_STARTING_POINT.Y + 203), Color.Black);
+            spriteBatch.DrawString(Game1.playFont, ("Play"), new Vector2(MENU_STARTING_POINT.X + 150, MENU_STARTING_POINT.Y + 200), Color.White);
+            spriteBatch.DrawString(Game1.dungeonMakerFont, ("Editor"), new Vector2(MENU_STARTING_POINT.X + 153, MENU_STARTING_POINT.Y + 263), Color.Black);
+            spriteBatch.DrawString(Game1.dungeonMakerFont, ("Editor"), new Vector2(MENU_STARTING_POINT.X + 150, MENU_STARTING_POINT.Y + 260), Color.White);
+            spriteBatch.DrawString(Game1.quitFont, ("Back to Menu"), new Vector2(MENU_STARTING_POINT.X + 153, MENU_STARTING_POINT.Y + 323), Color.Black);
+            spriteBatch.DrawString(Game1.quitFont, ("Back to Menu"), new Vector2(MENU_STARTING_POINT.X + 150, MENU_STARTING_POINT.Y + 320), Color.White);
         }
 
         //------------------------------------------------------

@@ -211,7 +211,7 @@ namespace Lorsavio
                     {
                         // The first intersecting cell ends the search. Rectangles that only share
                         // an edge do not intersect, so a character can stand flush against a wall.
-                        if ((item as GameObject).BoundingRectangle.Intersects(characterRect))
+                        if (item.BoundingRectangle.Intersects(characterRect))
                         {
                             return true;
                         }
