@@ -195,15 +195,15 @@ namespace Lorsavio
                         // Carving uses the loop's i and j crossed over: j moves along X within the
                         // room's height and i along Y within its width. With size (5, 3), the room
                         // is 3 cells wide and 5 tall.
-                        if (worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position.X != -32)
+                        if (worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position.X != -gridSpotSize)
                         {
                             emptyRoomTilePositions.Add(worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position);
                             emptyGameTilePositions.Add(worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position);
                         }
-                        // A Position of (-32, -32) marks a cell as carved. The check above uses
-                        // that mark so each cell's position is listed at most once, even when
-                        // rooms overlap.
-                        worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position = new Vector2(-32, -32);
+                        // A Position of (-gridSpotSize, -gridSpotSize) marks a cell as carved. The
+                        // check above uses that mark so each cell's position is listed at most
+                        // once, even when rooms overlap.
+                        worldArray[(int)currentRoom.X + j, (int)currentRoom.Y + i].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                     }
                 }
             }
@@ -265,13 +265,13 @@ namespace Lorsavio
                         {
                             // Corridor tiles go into emptyGameTilePositions only, never into
                             // emptyRoomTilePositions, so the stairs can never spawn in a corridor.
-                            if (worldArray[(int)(previousRoomExitPoint.X + (i*leftOrRight.X)), (int)(previousRoomExitPoint.Y)].Position.X != -32)
+                            if (worldArray[(int)(previousRoomExitPoint.X + (i*leftOrRight.X)), (int)(previousRoomExitPoint.Y)].Position.X != -gridSpotSize)
                             {
                                 //Adding this new empty grid cell to the list of valid empty tiles
                                 emptyGameTilePositions.Add(worldArray[(int)(previousRoomExitPoint.X + (i * leftOrRight.X)), (int)(previousRoomExitPoint.Y)].Position);
                             }
                             //Delete the Wall object
-                            worldArray[(int)(previousRoomExitPoint.X + (i * leftOrRight.X)), (int)(previousRoomExitPoint.Y)].Position = new Vector2(-32, -32);
+                            worldArray[(int)(previousRoomExitPoint.X + (i * leftOrRight.X)), (int)(previousRoomExitPoint.Y)].Position = new Vector2(-gridSpotSize, -gridSpotSize);
 
                         }
 
@@ -282,11 +282,11 @@ namespace Lorsavio
                         //Carve vertical tunnel
                         for (int i = 0; i <= distanceToTravelY; i++)
                         {
-                            if (worldArray[(int)(previousRoomExitPoint.X), (int)(previousRoomExitPoint.Y + (i * leftOrRight.Y))].Position.X != -32)
+                            if (worldArray[(int)(previousRoomExitPoint.X), (int)(previousRoomExitPoint.Y + (i * leftOrRight.Y))].Position.X != -gridSpotSize)
                             {
                                 emptyGameTilePositions.Add(worldArray[(int)(previousRoomExitPoint.X), (int)(previousRoomExitPoint.Y + (i * leftOrRight.Y))].Position);
                             }
-                            worldArray[(int)(previousRoomExitPoint.X), (int)(previousRoomExitPoint.Y + (i * leftOrRight.Y))].Position = new Vector2(-32, -32);
+                            worldArray[(int)(previousRoomExitPoint.X), (int)(previousRoomExitPoint.Y + (i * leftOrRight.Y))].Position = new Vector2(-gridSpotSize, -gridSpotSize);
                         }
             }
         }

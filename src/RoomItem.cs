@@ -34,7 +34,7 @@ namespace Lorsavio
                 Level.RemoveListEntity("RoomItem", listIndex);
             }
 
-            if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, 32, 32).Intersects(new Rectangle((int)Position.X, (int)Position.Y, WidthOfSingleSprite, Texture.Height)))
+            if (new Rectangle((int)stairsPosition.X, (int)stairsPosition.Y, Level.gridSpotSize, Level.gridSpotSize).Intersects(new Rectangle((int)Position.X, (int)Position.Y, WidthOfSingleSprite, Texture.Height)))
             {
                 Level.RemoveListEntity("RoomItem", listIndex);
                 // An item reaching the stairs lowers the player's fuel count by one.

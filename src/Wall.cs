@@ -40,22 +40,22 @@ namespace Lorsavio
         public void CardinalDirections(GameObject[,] worldArray) 
         {
             //down
-            if (arrayPosition.Y < worldArray.GetLength(1) - 1 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y + 1].Position.X == -32)
+            if (arrayPosition.Y < worldArray.GetLength(1) - 1 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y + 1].Position.X == -Level.gridSpotSize)
             {
                 emptySpaceBottom = true;
             }
             //up
-            if (arrayPosition.Y > 0 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y - 1].Position.X == -32)
+            if (arrayPosition.Y > 0 && worldArray[(int)arrayPosition.X, (int)arrayPosition.Y - 1].Position.X == -Level.gridSpotSize)
             {
                 emptySpaceTop = true;
             }
             //left
-            if (arrayPosition.X > 0 && worldArray[(int)arrayPosition.X - 1, (int)arrayPosition.Y].Position.X == -32)
+            if (arrayPosition.X > 0 && worldArray[(int)arrayPosition.X - 1, (int)arrayPosition.Y].Position.X == -Level.gridSpotSize)
             {
                 emptySpaceLeft = true;
             }
             //right
-            if (arrayPosition.X < worldArray.GetLength(0) - 1 && worldArray[(int)arrayPosition.X+1, (int)arrayPosition.Y].Position.X == -32)
+            if (arrayPosition.X < worldArray.GetLength(0) - 1 && worldArray[(int)arrayPosition.X+1, (int)arrayPosition.Y].Position.X == -Level.gridSpotSize)
             {
                 emptySpaceRight = true;
             }
@@ -66,23 +66,23 @@ namespace Lorsavio
         public void DiagonalDirections(GameObject[,] worldArray)
         {
             //right top
-            if (arrayPosition.Y > 0 && arrayPosition.X < worldArray.GetLength(0)-1 && worldArray[(int)arrayPosition.X+1, (int)arrayPosition.Y-1].Position.X == -32)
+            if (arrayPosition.Y > 0 && arrayPosition.X < worldArray.GetLength(0)-1 && worldArray[(int)arrayPosition.X+1, (int)arrayPosition.Y-1].Position.X == -Level.gridSpotSize)
             {
                 emptyTopRight = true;
             }
             //left top
-            if (arrayPosition.Y > 0 && arrayPosition.X > 0 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y-1].Position.X == -32)
+            if (arrayPosition.Y > 0 && arrayPosition.X > 0 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y-1].Position.X == -Level.gridSpotSize)
             {
                 emptyTopLeft = true;
             }
             //left bottom
-            if (arrayPosition.X > 0 && arrayPosition.Y <worldArray.GetLength(1)-1 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y+1].Position.X == -32)
+            if (arrayPosition.X > 0 && arrayPosition.Y <worldArray.GetLength(1)-1 && worldArray[(int)arrayPosition.X-1, (int)arrayPosition.Y+1].Position.X == -Level.gridSpotSize)
             {
                 emptyBottomLeft = true;
             }
             //right bottom
             if (arrayPosition.X < worldArray.GetLength(0) - 1 && arrayPosition.Y <worldArray.GetLength(1)  - 1 && 
-                worldArray[(int)arrayPosition.X + 1, (int)arrayPosition.Y + 1].Position.X == -32)
+                worldArray[(int)arrayPosition.X + 1, (int)arrayPosition.Y + 1].Position.X == -Level.gridSpotSize)
             {
                 emptyBottomRight = true;
             }
