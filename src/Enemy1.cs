@@ -126,7 +126,7 @@ namespace Lorsavio
                             if (Health <= 1)
                             {
                                 //The enemy dies
-                                Level.roomEffects.Add(new SpecialEffect(Game1.enemyDeathEffectTexture, new Vector2(Position.X, Position.Y), 6, Level.roomEffectsIndex));
+                                Level.roomEffects.Add(new SpecialEffect(Game1.enemyDeathEffectTexture, Position, 6, Level.roomEffectsIndex));
                                 // Health of 1 or less means this hit kills; the shot is removed as
                                 // well so it cannot hit again.
                                 Level.RemoveListEntity("Enemy", listIndex);

@@ -328,11 +328,11 @@ namespace Lorsavio
                     {
                         // Each entity stores its list position as Index. The index counter goes up
                         // with every Add, so Index always matches the entity's place in the list.
-                        roomItems.Add(new Fuel(fuelTexture, new Vector2(emptyGameTilePositions[i].X, emptyGameTilePositions[i].Y), 1, roomItemIndex));
+                        roomItems.Add(new Fuel(fuelTexture, emptyGameTilePositions[i], 1, roomItemIndex));
                     }
                     else
                     {
-                        roomItems.Add(new HealthContainer(heartContainerTexture, new Vector2(emptyGameTilePositions[i].X, emptyGameTilePositions[i].Y), 6, roomItemIndex));
+                        roomItems.Add(new HealthContainer(heartContainerTexture, emptyGameTilePositions[i], 6, roomItemIndex));
                     }
                     roomItemIndex++;
                 }
@@ -347,18 +347,18 @@ namespace Lorsavio
                         int num = rng.Next(0, 9);
                         if (num < 3)
                         {
-                            roomEnemies.Add(new Enemy2(Game1.penguinDownTexture, new Vector2(emptyGameTilePositions[i].X, emptyGameTilePositions[i].Y), 3, 30, roomEnemiesIndex, 1, 2));
+                            roomEnemies.Add(new Enemy2(Game1.penguinDownTexture, emptyGameTilePositions[i], 3, 30, roomEnemiesIndex, 1, 2));
                             roomEnemiesIndex++;
                         }
                         else
                         {
-                            roomEnemies.Add(new Enemy1(Game1.enemyDownTexture, new Vector2(emptyGameTilePositions[i].X, emptyGameTilePositions[i].Y), 3, 15, roomEnemiesIndex, 1, 1));
+                            roomEnemies.Add(new Enemy1(Game1.enemyDownTexture, emptyGameTilePositions[i], 3, 15, roomEnemiesIndex, 1, 1));
                             roomEnemiesIndex++;
                         }
                     }
                     else
                     {
-                        roomEnemies.Add(new Enemy1(Game1.enemyDownTexture, new Vector2(emptyGameTilePositions[i].X, emptyGameTilePositions[i].Y), 3, 15, roomEnemiesIndex, 1, 1));
+                        roomEnemies.Add(new Enemy1(Game1.enemyDownTexture, emptyGameTilePositions[i], 3, 15, roomEnemiesIndex, 1, 1));
                         roomEnemiesIndex++;
                     }
                 }
