@@ -23,7 +23,7 @@ namespace Lorsavio
             // they hurt the player and not other enemies.
             Level.roomAttacks.Add(new Attack(Game1.attackTexture, Position, 4, 5, (Attack.Direction)CurrentDirection, Level.roomAttacksIndex, true));
             Level.roomAttacksIndex += 1;
-            SoundManager.playerSounds(Game1.attackSound, gameTime);
+            SoundManager.PlaySound(Game1.attackSound, gameTime);
             UpdateAnimation(gameTime);
         }
     }

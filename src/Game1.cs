@@ -92,7 +92,7 @@ namespace Lorsavio
             ResetGame();
             // The arrow starts on the first row, left of the option labels.
             menuArrowRectangle = new Rectangle((int)Menu.MENU_STARTING_POINT.X + 110, (int)Menu.MENU_STARTING_POINT.Y + 200, 32, 32);
-            SoundManager.playerSounds(dungeonTheme, new GameTime());
+            SoundManager.PlaySound(dungeonTheme, new GameTime());
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace Lorsavio
             level.CreateLevel();
             if (levelIndex > 0)
             {
-                SoundManager.playerSounds(stairsSound, gameTime);
+                SoundManager.PlaySound(stairsSound, gameTime);
             }
             currentGameState = GameState.PlayLevel;
         }

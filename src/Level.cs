@@ -418,7 +418,7 @@ namespace Lorsavio
                     {
                         roomItems.RemoveAt(listIndex);
                     }
-                    SoundManager.playerSounds(Game1.itemCollectSound, levelTime);
+                    SoundManager.PlaySound(Game1.itemCollectSound, levelTime);
                     // After RemoveAt, every later entity shifts down one place. Reducing their
                     // stored Index keeps each Index equal to its list position.
                     for (int i = listIndex; i < roomItems.Count; i++)
@@ -433,7 +433,7 @@ namespace Lorsavio
                     {
                         roomEnemies.RemoveAt(listIndex);
                     }
-                    SoundManager.playerSounds(Game1.enemyDamagedSound, levelTime);
+                    SoundManager.PlaySound(Game1.enemyDamagedSound, levelTime);
                     for (int i = listIndex; i < roomEnemies.Count; i++)
                     {
                         ((Enemy1)roomEnemies[i]).Index = ((Enemy1)roomEnemies[i]).Index - 1;

@@ -91,13 +91,13 @@ namespace Lorsavio
                 if (gpState.ThumbSticks.Left.X > 0)
                 {
                     CharacterMove(Direction.Right, worldArray);
-                    SoundManager.playerSounds(Game1.playerStepSound, gameTime); //Calls method in the SoundManager for player sounds.  Can be used for attacking, items, etc
+                    SoundManager.PlaySound(Game1.playerStepSound, gameTime); //Calls method in the SoundManager for player sounds.  Can be used for attacking, items, etc
                     UpdateAnimation(gameTime); //Calls an implementation of the method from RoomCharacter
                 }
                 else if (gpState.ThumbSticks.Left.X < 0)
                 {
                     CharacterMove(Direction.Left, worldArray);
-                    SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                    SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                     UpdateAnimation(gameTime);
                 }
                 // A separate if rather than else if, so both axes can move in one frame. A
@@ -105,13 +105,13 @@ namespace Lorsavio
                 if (gpState.ThumbSticks.Left.Y > 0)
                 {
                     CharacterMove(Direction.Up, worldArray);
-                    SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                    SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                     UpdateAnimation(gameTime);
                 }
                 else if (gpState.ThumbSticks.Left.Y < 0)
                 {
                     CharacterMove(Direction.Down, worldArray);
-                    SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                    SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                     UpdateAnimation(gameTime);
                 }
 
@@ -124,7 +124,7 @@ namespace Lorsavio
                     // counter is then advanced for the next one.
                     Level.roomAttacks.Add(new Attack(Game1.attackTexture, Position, 4, 8, (Attack.Direction)CurrentDirection, Level.roomAttacksIndex, false));
                     Level.roomAttacksIndex++;
-                    SoundManager.playerSounds(Game1.attackSound, gameTime);
+                    SoundManager.PlaySound(Game1.attackSound, gameTime);
                     UpdateAnimation(gameTime);
                 }
                 // Only updated while a pad is connected, so after reconnecting, the first frame
@@ -149,25 +149,25 @@ namespace Lorsavio
                         if (key == controlUp)
                         {
                             CharacterMove(Direction.Up, worldArray);
-                            SoundManager.playerSounds(Game1.playerStepSound, gameTime); //Calls method in the SoundManager for player sounds.  Can be used for attacking, items, etc
+                            SoundManager.PlaySound(Game1.playerStepSound, gameTime); //Calls method in the SoundManager for player sounds.  Can be used for attacking, items, etc
                             UpdateAnimation(gameTime); //Calls an implementation of the method from RoomCharacter
                         }
                         else if (key == controlDown)
                         {
                             CharacterMove(Direction.Down, worldArray);
-                            SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                            SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                             UpdateAnimation(gameTime);
                         }
                         else if (key == controlLeft)
                         {
                             CharacterMove(Direction.Left, worldArray);
-                            SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                            SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                             UpdateAnimation(gameTime);
                         }
                         else if (key == controlRight)
                         {
                             CharacterMove(Direction.Right, worldArray);
-                            SoundManager.playerSounds(Game1.playerStepSound, gameTime);
+                            SoundManager.PlaySound(Game1.playerStepSound, gameTime);
                             UpdateAnimation(gameTime);
                         }
                     }
@@ -183,7 +183,7 @@ namespace Lorsavio
                 {
                     Level.roomAttacks.Add(new Attack(Game1.attackTexture, Position, 4, 8, (Attack.Direction)CurrentDirection, Level.roomAttacksIndex, false));
                     Level.roomAttacksIndex++;
-                    SoundManager.playerSounds(Game1.attackSound, gameTime);
+                    SoundManager.PlaySound(Game1.attackSound, gameTime);
                     UpdateAnimation(gameTime);
                 }
                 // Stored only in the keyboard branch, so release detection compares against the

@@ -238,14 +238,14 @@ namespace Lorsavio
                 // the same call.
                 CurrentCharacterState = RoomCharacter.CharacterState.Hit;
                 TintColor = Color.Red;
-                SoundManager.playerSounds(Game1.enemyDamagedSound, gameTime);
+                SoundManager.PlaySound(Game1.enemyDamagedSound, gameTime);
                 Health -= damageAmount;
                 if (Health <= 0)
                 {
                     // Health is clamped so it never stays negative. For example, 3 health minus 5
                     // damage leaves 0, not -2.
                     Health = 0;
-                    SoundManager.playerSounds(Game1.deathSound, gameTime);
+                    SoundManager.PlaySound(Game1.deathSound, gameTime);
                     CurrentCharacterState = RoomCharacter.CharacterState.Dead;
                 }
 

@@ -15,7 +15,7 @@ namespace Lorsavio
         static SoundEffectInstance soundEffectInstance;
 
 
-        public static void playerSounds(SoundEffect sound, GameTime gameTime)
+        public static void PlaySound(SoundEffect sound, GameTime gameTime)
         {
             //Sets the master volume for the game
             SoundEffect.MasterVolume = 0.2f;
